@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Net.Mail;
 using System.Web;
-using Daldelio.Core.Linq;
 
 namespace Daldelio.Core.Web.Mailing
 {
