@@ -96,7 +96,7 @@ namespace Daldelio
                 if ((done == false) && constructorList.Where(c => c.Item1 == 1).Count() != 0)
                 {
                     ConstructorInfo constructorInfo = constructorList.Where(c => c.Item1 == 1).Select(c => c.Item2).First();
-                    exceptionToThrow = constructorInfo.Invoke(new object[] { fileName, message }) as TException;
+                    exceptionToThrow = constructorInfo.Invoke(new object[] { message, fileName }) as TException;
                     done = true;
                 }
                 if ((done == false) && constructorList.Where(c => c.Item1 == int.MinValue).Count() != 0)

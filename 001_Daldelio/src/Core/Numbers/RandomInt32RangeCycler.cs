@@ -27,9 +27,9 @@ namespace Daldelio.Core.Numbers
                             {
                                 if (_random == null)
                                     _random = new Random();
-                                // Random.Next excludes its upper bound, so this algorithm never
-                                // yields Maximum. For 1..3 it yields only 1 or 2.
-                                return _random.Next(r.Minimum, r.Maximum);
+                                // The upper bound of NextInt64 is exclusive, so it is one past
+                                // Maximum, taken as a long to hold int.MaxValue + 1.
+                                return (int)_random.NextInt64(r.Minimum, (long)r.Maximum + 1);
                             })
         {
         }

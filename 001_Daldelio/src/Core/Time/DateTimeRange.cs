@@ -34,13 +34,12 @@ namespace Daldelio.Core.Time
 
         /// <summary>
         /// Both ends are included by default. Excluding an end moves that bound inward by one
-        /// millisecond. For example, with the minimum excluded, 10:00:00.000 becomes 10:00:00.001,
-        /// so a value a few ticks after the minimum is still rejected.
+        /// tick, so only the bound itself is rejected.
         /// </summary>
         public bool IsInRange(DateTime value, bool isMinimumIncluded = true, bool isMaximumIncluded = true)
         {
-            var result = value >= (isMinimumIncluded ? _minimum : _minimum.AddMilliseconds(1))
-                && value <= (isMaximumIncluded ? _maximum : _maximum.AddMilliseconds(-1));
+            var result = value >= (isMinimumIncluded ? _minimum : _minimum.AddTicks(1))
+                && value <= (isMaximumIncluded ? _maximum : _maximum.AddTicks(-1));
             return result;
         }
 
