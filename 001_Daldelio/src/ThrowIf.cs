@@ -27,9 +27,10 @@ namespace Daldelio
             {
                 string expressionBodyString = memberExpression.Body.ToString();
                 // For a captured variable the body text reads like "value(X).range"; ")." sits at
-                // index 7, so index is 9 and the remainder is "range".
+                // index 7, so index is 9 and the remainder is "range". A static member has no such
+                // prefix and its text, such as "Settings.Path", is taken whole.
                 int index = expressionBodyString.IndexOf(").") + 2;
-                string currentPropertyName = expressionBodyString.Substring(index);
+                string currentPropertyName = index < 2 ? expressionBodyString : expressionBodyString.Substring(index);
                 // A dotted remainder is a nested member path such as "settings.Path". It is
                 // returned whole so the message shows the full chain.
                 if (currentPropertyName.Contains("."))
@@ -69,8 +70,10 @@ namespace Daldelio
             {
                 // ReSharper disable once ConvertClosureToMethodGroup
                 IQueryable<string> parameterNameList = constructor.GetParameters().AsQueryable().Where(p => p.ParameterType.Equals(typeof(string))).Select(p => p.Name.ToLower());
-                // Only string-typed parameters are counted, so parameters of other types in a
-                // constructor do not affect the match.
+                // Only strings are passed, so a constructor that also takes a parameter of another
+                // type, such as an inner exception, does not match.
+                if (parameterNameList.Count() != constructor.GetParameters().Length)
+                    continue;
                 if (parameterNameList.Count() == 2)
                 {
                     if (parameterNameList.Contains("paramname") && parameterNameList.Contains("message"))
@@ -88,9 +91,9 @@ namespace Daldelio
                 if ((done == false) && constructorList.Where(c => c.Item1 == 0).Count() != 0)
                 {
                     ConstructorInfo constructorInfo = constructorList.Where(c => c.Item1 == 0).Select(c => c.Item2).First();
-                    // Arguments are passed by position, so the chosen constructor must declare
-                    // paramName before message.
-                    exceptionToThrow = constructorInfo.Invoke(new object[] { parameterName, message }) as TException;
+                    // Arguments are passed in the order the constructor declares them, which is
+                    // (message, paramName) for ArgumentException.
+                    exceptionToThrow = constructorInfo.Invoke(constructorInfo.GetParameters()[0].Name.ToLower() == "message" ? new object[] { message, parameterName } : new object[] { parameterName, message }) as TException;
                     done = true;
                 }
                 if ((done == false) && constructorList.Where(c => c.Item1 == 1).Count() != 0)

@@ -1,6 +1,6 @@
 namespace Daldelio
 {
-    using System.Collections.Generic;
+    using System.Collections.Concurrent;
     using System;
     using System.Linq;
     using System.Text;
@@ -13,19 +13,16 @@ namespace Daldelio
         #region -- ToFriendlyName ----------------------------------------------------------------
 
         /// <summary>
-        /// Created on first use; only generic type names are stored, keyed by the type's hash code.
+        /// Only generic type names are stored, keyed by the type; safe for concurrent callers.
         /// </summary>
-        private static IDictionary<Int32, String> _friendlyNameCache;
+        private static readonly ConcurrentDictionary<Type, String> _friendlyNameCache = new ConcurrentDictionary<Type, String>();
 
         private static String GetFriendlyName(Type type)
         {
             // Non-generic types return their plain Name, without namespace, and skip the cache.
             if (!type.IsGenericType) return type.Name;
-            if (_friendlyNameCache == null) { _friendlyNameCache = new Dictionary<Int32, String>(); }
-            var key = type.GetHashCode();
-            // A name is built once per key; later calls with the same key reuse it.
-            if (!_friendlyNameCache.ContainsKey(key)) { _friendlyNameCache.Add(key, BuildFriendlyName(type)); }
-            return _friendlyNameCache[key];
+            // A name is stored once per type; later calls with the same type reuse it.
+            return _friendlyNameCache.GetOrAdd(type, BuildFriendlyName);
         }
 
         private static String BuildFriendlyName(Type type)

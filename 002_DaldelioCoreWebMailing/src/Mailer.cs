@@ -39,7 +39,7 @@ namespace Daldelio.Core.Web.Mailing
         {
             try
             {
-                var baseMessage = GetBaseMessage();
+                using var baseMessage = GetBaseMessage();
 
                 baseMessage.Body = body;
                 baseMessage.Subject = subject;

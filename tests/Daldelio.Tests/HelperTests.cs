@@ -3,8 +3,10 @@ namespace Daldelio.Tests
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using System.Reflection;
     using System.Reflection.Emit;
+    using System.Threading.Tasks;
     using Daldelio.Core.Versioning;
     using Xunit;
 
@@ -59,6 +61,11 @@ namespace Daldelio.Tests
             Assert.Equal("Int32", typeof(int).ToFriendlyName());
             Assert.Equal("Dictionary<String, List<Int32>>", typeof(Dictionary<string, List<int>>).ToFriendlyName());
             Assert.Equal("List<>", typeof(List<>).ToFriendlyName());
+
+            // Many threads naming new generic types at once share one cache.
+            var classes = typeof(Object).Assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsGenericType).Take(120).ToArray();
+            var pairs = classes.SelectMany(a => classes.Select(b => new[] { a, b })).ToArray();
+            Parallel.ForEach(pairs, p => Assert.Equal("Dictionary<{0}, {1}>".FormatWith(p[0].Name, p[1].Name), typeof(Dictionary<,>).MakeGenericType(p).ToFriendlyName()));
         }
     }
 }

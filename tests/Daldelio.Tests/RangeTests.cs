@@ -52,12 +52,19 @@ namespace Daldelio.Tests
 
             cycler.Reset(2);
             Assert.Equal(new[] { 2, 1, 3 }, new[] { cycler.Previous(), cycler.Previous(), cycler.Previous() });
+            cycler.Reset(1);
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { cycler.Previous(), cycler.Peek(), cycler.Next() });
+            cycler.Reset(3);
+            Assert.Equal(new[] { 3, 3 }, new[] { cycler.Next(), cycler.Previous() });
 
             cycler.Reset(9);
             Assert.Equal(1, cycler.Current);
             cycler.Next();
             cycler.Reset();
             Assert.Equal(1, cycler.Next());
+
+            // A range whose minimum exceeds its maximum holds no value; the cycler falls back to the minimum.
+            Assert.Equal(5, new Int32RangeCycler(new Int32Range(5, 3)).Current);
         }
 
         [Fact]

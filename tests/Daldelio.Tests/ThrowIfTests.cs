@@ -19,6 +19,7 @@ namespace Daldelio.Tests
             Assert.DoesNotContain("  ", exception.Message);
 
             Assert.Throws<InvalidOperationException>(() => ThrowIf.Null<object, InvalidOperationException>(() => value));
+            Assert.Equal("value", Assert.Throws<ArgumentException>(() => ThrowIf.Null<object, ArgumentException>(() => value)).ParamName);
             value = 1;
             ThrowIf.Null(() => value);
         }

@@ -52,8 +52,9 @@ namespace Daldelio.Core.Numbers
         public int Next()
         {
             // The value is returned before it is incremented. For 1..3, calls yield 1, 2, 3, 1, 2,
-            // …, and after 3 is returned the current value is 4, which triggers the reset.
-            if (_currentValue > Range.Maximum)
+            // …, and after 3 is returned the current value is 4, which triggers the reset; so does
+            // 0, left by Previous returning 1.
+            if (!Range.IsInRange(_currentValue))
                 Reset();
             return _currentValue++;
         }
@@ -66,7 +67,7 @@ namespace Daldelio.Core.Numbers
         public int Previous()
         {
             // This mirrors Next. For 1..3 starting at 2, calls yield 2, 1, 3, 2, …
-            if (_currentValue < Range.Minimum)
+            if (!Range.IsInRange(_currentValue))
                 Reset(Range.Maximum);
             return _currentValue--;
         }
@@ -79,7 +80,7 @@ namespace Daldelio.Core.Numbers
         {
             // Works on a copy, so peeking never changes the cycle's state.
             int peek = _currentValue;
-            if (peek > Range.Maximum)
+            if (!Range.IsInRange(peek))
                 peek = Range.Minimum;
             return peek++;
         }
@@ -102,7 +103,7 @@ namespace Daldelio.Core.Numbers
             if (Range.IsInRange(initialValue))
                 _currentValue = initialValue;
             else
-                Reset();
+                _currentValue = Range.Minimum;
         }
     }
 }

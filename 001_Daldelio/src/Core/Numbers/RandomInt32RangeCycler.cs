@@ -46,8 +46,9 @@ namespace Daldelio.Core.Numbers
 
             _range = range;
             _randomAlgorithm = randomAlgorithm;
-            // Reset draws through Next until a value lies in the range. The first value it sees is
-            // the field default 0, and it also primes the next value.
+            // Reset takes the value Next returns, and a fresh draw in its place when it lies
+            // outside the range. The first value it sees is the field default 0, and it also primes
+            // the next value.
             Reset();
         }
 
@@ -114,7 +115,7 @@ namespace Daldelio.Core.Numbers
             if (Range.IsInRange(initialValue))
                 _currentValue = initialValue;
             else
-                Reset();
+                _currentValue = Next();
         }
     }
 }
