@@ -18,12 +18,12 @@ namespace Daldelio.Core.Web.Mailing
         
         public Mailer([NotNull] SmtpClient smtpClient, [NotNull] MailAddress sender)
         {
-            ThrowIf.Null((() => smtpClient));
-            ThrowIf.Null((() => sender));
+            ThrowIf.Null(() => smtpClient);
+            ThrowIf.Null(() => sender);
             // The sender must carry a host, an address and a display name, or construction fails.
-            ThrowIf.NullOrEmpty((() => sender.Host));
-            ThrowIf.NullOrEmpty((() => sender.Address));
-            ThrowIf.NullOrEmpty((() => sender.DisplayName));
+            ThrowIf.NullOrEmpty(() => sender.Host);
+            ThrowIf.NullOrEmpty(() => sender.Address);
+            ThrowIf.NullOrEmpty(() => sender.DisplayName);
 
             _smtpClient = smtpClient;
             _sender = sender;
@@ -73,11 +73,9 @@ namespace Daldelio.Core.Web.Mailing
 
         private string FlattenEmailAddresses(IEnumerable<string> emailAdresses)
         {
-            var flattenedEmailAdresses = emailAdresses
+            return emailAdresses
                 .Flatten(", ", "", "")
                 .RemoveMultipleWhitespaces();
-
-            return flattenedEmailAdresses;
         }
 
         protected virtual MailMessage GetBaseMessage()

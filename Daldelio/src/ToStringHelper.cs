@@ -44,8 +44,7 @@ namespace Daldelio
                 if (@object == null)
                     return NULL_STRING;
 
-                string returnValue = displayValueSelector(@object);
-                return returnValue;
+                return displayValueSelector(@object);
             }
             catch (Exception ex)
             {

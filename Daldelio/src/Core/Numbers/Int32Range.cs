@@ -78,8 +78,7 @@ namespace Daldelio.Core.Numbers
         {
             // An excluded bound shifts by one. For 1..5 with both bounds excluded, only 2..4 pass,
             // and with both included, 1..5 pass.
-            bool inRange = value >= (isMinimumIncluded ? _minimum : _minimum + 1) && value <= (isMaximumIncluded ? _maximum : _maximum - 1);
-            return inRange;
+            return value >= (isMinimumIncluded ? _minimum : _minimum + 1) && value <= (isMaximumIncluded ? _maximum : _maximum - 1);
         }
     }
 }

@@ -38,9 +38,8 @@ namespace Daldelio.Core.Time
         /// </summary>
         public bool IsInRange(DateTime value, bool isMinimumIncluded = true, bool isMaximumIncluded = true)
         {
-            var result = value >= (isMinimumIncluded ? _minimum : _minimum.AddTicks(1))
+            return value >= (isMinimumIncluded ? _minimum : _minimum.AddTicks(1))
                 && value <= (isMaximumIncluded ? _maximum : _maximum.AddTicks(-1));
-            return result;
         }
 
         /// <summary>

@@ -87,8 +87,7 @@ namespace Daldelio.Core.Versioning
                 if (!System.IO.File.Exists(assemblyFileLocation))
                     throw new System.IO.FileNotFoundException("Physical file for Assembly '{0}' could not be found on path '{1}'.".FormatWith(assembly.FullName, assemblyFileLocation), assemblyFileLocation);
 
-                var assemblyFileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(assemblyFileLocation);
-                return assemblyFileVersionInfo;
+                return System.Diagnostics.FileVersionInfo.GetVersionInfo(assemblyFileLocation);
             }
             catch (Exception ex)
             {
