@@ -119,15 +119,15 @@ namespace Daldelio.Core.Versioning
                 var fileBytes = new Byte[2048];
 
                 using (var file = new FileStream(assemblyFileLocation, FileMode.Open, FileAccess.Read))
-                    file.Read(fileBytes, 0, 2048);
+                    file.Read(fileBytes, 0, fileBytes.Length);
 
-                // Take the 4 bytes at (PE Header Address + 8).
-                var headerConstant = BitConverter.ToInt32(fileBytes, 60);
+                // The four bytes at 60 hold the offset of the PE header.
+                var peHeaderOffset = BitConverter.ToInt32(fileBytes, 60);
                 // The four bytes at header offset plus 8 hold the link time as seconds since
                 // 1970-01-01. For example, 86400 gives 1970-01-02.
-                var buildTimestampAddr = BitConverter.ToInt32(fileBytes, headerConstant + 8);
+                var secondsSince1970 = BitConverter.ToInt32(fileBytes, peHeaderOffset + 8);
                 var buildTimestamp = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-                buildTimestamp = buildTimestamp.AddSeconds(buildTimestampAddr);
+                buildTimestamp = buildTimestamp.AddSeconds(secondsSince1970);
                 // The base date has an unspecified kind, so ToLocalTime treats it as UTC and
                 // shifts it to the local zone.
                 buildTimestamp = buildTimestamp.ToLocalTime();
