@@ -41,9 +41,8 @@ namespace Daldelio
                 MemberExpression convertedExpressionBody = (MemberExpression)memberExpression.Body;
                 return convertedExpressionBody.Member.Name;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                "Exception '{0}' occurred while trying to execute GetMemberName(). Try returning memberExpression.ToString().".FormatWith(ex.GetType().ToFriendlyName());
                 return memberExpression.ToString();
             }
         }
